@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class HighscoreController : MonoBehaviour
+{
+    void Start()
+    {
+        ((GUIText)gameObject.GetComponent(typeof(GUIText))).text = "HIGHSCORE " + PlayerPrefs.GetInt("Highscore");
+    }
+
+    void Update()
+    {
+        if (Input.GetKeyDown(KeyCode.D))
+        {
+            PlayerPrefs.DeleteAll();
+        }
+    }
+}
