@@ -1,4 +1,4 @@
-// A stand-in for the Unity engine: the types and members that Angry Plane's scripts call, doing their plain work.
+// A stand-in for the Unity engine: what the scripts of Angry Plane call, doing its plain work.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -8,7 +8,6 @@ namespace UnityEngine
 {
     public record struct Vector2(float x, float y)
     {
-        public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
         public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
     }
 
@@ -45,8 +44,8 @@ namespace UnityEngine
 
     public class GameObject : Object
     {
-        internal static readonly List<GameObject> live = new List<GameObject>();
-        readonly List<Component> components = new List<Component>();
+        internal static readonly List<GameObject> live = new();
+        readonly List<Component> components = new();
         public bool activeSelf = true;
         public Transform transform;
 
@@ -55,10 +54,7 @@ namespace UnityEngine
             this.name = name;
             live.Add(this);
             transform = (Transform)AddComponent(typeof(Transform));
-            foreach (var type in components)
-            {
-                AddComponent(type);
-            }
+            Array.ForEach(components, type => AddComponent(type));
         }
 
         public bool activeInHierarchy => activeSelf && live.Contains(this) && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
@@ -145,7 +141,7 @@ namespace UnityEngine
 
     public class AudioSource : Component
     {
-        public static readonly List<string> played = new List<string>();
+        public static readonly List<string> played = new();
 
         public void Play() => played.Add(gameObject.name);
     }
@@ -155,7 +151,7 @@ namespace UnityEngine
         public Vector2 velocity;
         public float gravityScale = 1;
 
-        public void AddForce(Vector2 force) => velocity += force * 0.02f;
+        public void AddForce(Vector2 force) => velocity = new Vector2(velocity.x + force.x * 0.02f, velocity.y + force.y * 0.02f);
     }
 
     public class Collider2D : Component
@@ -189,7 +185,7 @@ namespace UnityEngine
 
     public static class Random
     {
-        static readonly System.Random random = new System.Random();
+        static readonly System.Random random = new();
 
         public static float Range(float min, float max) => min + (float)random.NextDouble() * (max - min);
     }
@@ -201,7 +197,7 @@ namespace UnityEngine
 
     public enum KeyCode { D }
 
-    public enum TouchPhase { Began, Moved }
+    public enum TouchPhase { Began }
 
     public struct Touch
     {
@@ -210,9 +206,9 @@ namespace UnityEngine
 
     public static class Input
     {
-        public static Touch[] touches = new Touch[0];
-        public static readonly List<int> mouseButtonsDown = new List<int>();
-        public static readonly List<KeyCode> keysDown = new List<KeyCode>();
+        public static Touch[] touches = { };
+        public static readonly List<int> mouseButtonsDown = new();
+        public static readonly List<KeyCode> keysDown = new();
 
         public static bool GetMouseButtonDown(int button) => mouseButtonsDown.Contains(button);
 
@@ -221,7 +217,7 @@ namespace UnityEngine
 
     public static class Application
     {
-        public static readonly List<string> openedURLs = new List<string>();
+        public static readonly List<string> openedURLs = new();
 
         public static void OpenURL(string url) => openedURLs.Add(url);
     }
