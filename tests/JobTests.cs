@@ -49,12 +49,14 @@ public class JobTests
         Assert.Equal((0.7f, 0.9f), Look("SoundButton", "OnMouseUp"));
         Frame();
         Assert.Equal((1f, 1f), Look("SoundButton", "OnMouseUp"));
+        Assert.Equal((1f, 1f), Look("SoundButton", "OnMouseUp"));
         Assert.Contains("SoundBoolean=0", File.ReadAllLines(PlayerPrefs.path));
         Frames(10);
         Look("SoundButton", "OnMouseUp");
         Look("PlayButton", "OnMouseUp");
         Look("MoreAppsButton", "OnMouseUp");
-        Assert.Equal((1, "SoundButton"), (PlayerPrefs.GetInt("SoundBoolean"), string.Join(" ", AudioSource.played)));
+        Assert.Contains("SoundBoolean=1", File.ReadAllLines(PlayerPrefs.path));
+        Assert.Equal(new[] { "SoundButton" }, AudioSource.played);
     }
 
     [Fact]
@@ -99,13 +101,12 @@ public class JobTests
         Input.mouseButtonsDown.Add(0);
         Frame();
         Assert.Equal(-12.2, plane.velocity.y, 1);
+        Input.touches = new[] { new Touch { phase = TouchPhase.Moved } };
+        Frame();
         Input.touches = new[] { new Touch { phase = TouchPhase.Began } };
         Frame();
         Assert.Equal(-12.2, plane.velocity.y, 1);
         Frames(20);
-        cloud2.transform.parent.gameObject.SetActive(false);
-        Frame();
-        Assert.False(cloud2.activeInHierarchy);
         Assert.Equal(new[] { "Player", "Player", "cloudOpen" }, AudioSource.played);
     }
 

@@ -197,7 +197,7 @@ namespace UnityEngine
 
     public enum KeyCode { D }
 
-    public enum TouchPhase { Began }
+    public enum TouchPhase { Began, Moved }
 
     public struct Touch
     {
