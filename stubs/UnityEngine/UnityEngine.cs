@@ -75,9 +75,7 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
-        public Component GetComponent(Type type) => components.Find(type.IsInstanceOfType);
-
-        public T GetComponent<T>() where T : Component => (T)GetComponent(typeof(T));
+        public T GetComponent<T>() where T : Component => components.OfType<T>().FirstOrDefault();
 
         public T[] GetComponents<T>() where T : Component => components.OfType<T>().ToArray();
 

@@ -4,7 +4,7 @@ public class HighscoreController : MonoBehaviour
 {
     void Start()
     {
-        ((GUIText)gameObject.GetComponent(typeof(GUIText))).text = "HIGHSCORE " + PlayerPrefs.GetInt("Highscore");
+        gameObject.GetComponent<GUIText>().text = "HIGHSCORE " + PlayerPrefs.GetInt("Highscore");
     }
 
     void Update()

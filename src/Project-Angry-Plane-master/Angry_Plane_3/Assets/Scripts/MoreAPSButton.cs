@@ -4,7 +4,7 @@ public class MoreAPSButton : MonoBehaviour
 {
     void OnMouseDown()
     {
-        ((SpriteRenderer)gameObject.GetComponent(typeof(SpriteRenderer))).color = new Color(0.7f, 0.7f, 0.7f, 1f);
+        gameObject.GetComponent<SpriteRenderer>().color = new Color(0.7f, 0.7f, 0.7f, 1f);
         gameObject.transform.localScale = new Vector3(0.9f, 0.9f, 0.9f);
     }
 
@@ -17,7 +17,7 @@ public class MoreAPSButton : MonoBehaviour
 
         Application.OpenURL("https://play.google.com/store/apps/developer?id=braveVio");
 
-        ((SpriteRenderer)gameObject.GetComponent(typeof(SpriteRenderer))).color = new Color(1f, 1f, 1f, 1f);
+        gameObject.GetComponent<SpriteRenderer>().color = new Color(1f, 1f, 1f, 1f);
         gameObject.transform.localScale = new Vector3(1, 1, 1);
     }
 }

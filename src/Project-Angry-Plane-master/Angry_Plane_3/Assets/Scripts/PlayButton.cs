@@ -8,7 +8,7 @@ public class PlayButton : MonoBehaviour
     
     void OnMouseDown()
     {
-        ((SpriteRenderer)gameObject.GetComponent(typeof(SpriteRenderer))).color = new Color(0.7f, 0.7f, 0.7f, 1f);
+        gameObject.GetComponent<SpriteRenderer>().color = new Color(0.7f, 0.7f, 0.7f, 1f);
         gameObject.transform.localScale = new Vector3(0.9f, 0.9f, 0.9f);
     }
 
@@ -21,7 +21,7 @@ public class PlayButton : MonoBehaviour
 
         cloudOpen.SetActive(true);
 
-        ((SpriteRenderer)gameObject.GetComponent(typeof(SpriteRenderer))).color = new Color(1f, 1f, 1f, 1f);
+        gameObject.GetComponent<SpriteRenderer>().color = new Color(1f, 1f, 1f, 1f);
         gameObject.transform.localScale = new Vector3(1, 1, 1);
     }
 

@@ -7,7 +7,7 @@ public class PlayerController : MonoBehaviour
 
     void Start()
     {
-        ((Rigidbody2D)gameObject.GetComponent(typeof(Rigidbody2D))).AddForce(new Vector2(0, 400));
+        gameObject.GetComponent<Rigidbody2D>().AddForce(new Vector2(0, 400));
     }
 
     void Update()
@@ -18,9 +18,9 @@ public class PlayerController : MonoBehaviour
 
         if (Input.GetMouseButtonDown(0))
         {
-            ((Rigidbody2D)gameObject.GetComponent(typeof(Rigidbody2D))).velocity = new Vector2(0, 0);
+            gameObject.GetComponent<Rigidbody2D>().velocity = new Vector2(0, 0);
 
-            ((Rigidbody2D)gameObject.GetComponent(typeof(Rigidbody2D))).AddForce(new Vector2(0, -600));
+            gameObject.GetComponent<Rigidbody2D>().AddForce(new Vector2(0, -600));
 
             if (PlayerPrefs.GetInt("SoundBoolean") == 0)
             {
@@ -32,9 +32,9 @@ public class PlayerController : MonoBehaviour
         {
             if (Touch.phase == TouchPhase.Began)
             {
-                ((Rigidbody2D)gameObject.GetComponent(typeof(Rigidbody2D))).velocity = new Vector2(0, 0);
+                gameObject.GetComponent<Rigidbody2D>().velocity = new Vector2(0, 0);
 
-                ((Rigidbody2D)gameObject.GetComponent(typeof(Rigidbody2D))).AddForce(new Vector2(0, -600));
+                gameObject.GetComponent<Rigidbody2D>().AddForce(new Vector2(0, -600));
 
                 if (PlayerPrefs.GetInt("SoundBoolean") == 0)
                 {

@@ -50,7 +50,7 @@ public class RocketController : MonoBehaviour
     {
         if (collider.gameObject.name == "Player")
         {
-            ((Rigidbody2D)collider.gameObject.GetComponent(typeof(Rigidbody2D))).AddForce(new Vector2(0, 500));
+            collider.gameObject.GetComponent<Rigidbody2D>().AddForce(new Vector2(0, 500));
 
             rocketsFall = true;
 

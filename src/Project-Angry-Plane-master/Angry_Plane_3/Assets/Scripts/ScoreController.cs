@@ -8,7 +8,7 @@ public class ScoreController : MonoBehaviour
     void Update()
     {
         score = (int)(player.transform.position.x + 3.3f);
-        ((GUIText)gameObject.GetComponent(typeof(GUIText))).text = "" + score;
+        gameObject.GetComponent<GUIText>().text = "" + score;
 
         if (score > PlayerPrefs.GetInt("Highscore"))
         {

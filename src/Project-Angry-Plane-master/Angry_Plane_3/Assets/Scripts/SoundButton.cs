@@ -11,7 +11,7 @@ public class SoundButton : MonoBehaviour
         {
             numberOfTouch = 0;
 
-            ((SpriteRenderer)gameObject.GetComponent(typeof(SpriteRenderer))).color = new Color(1f, 1f, 1f, 1f);
+            gameObject.GetComponent<SpriteRenderer>().color = new Color(1f, 1f, 1f, 1f);
             gameObject.transform.localScale = new Vector3(1, 1, 1);
         }
 
@@ -19,7 +19,7 @@ public class SoundButton : MonoBehaviour
         {
             numberOfTouch = 1;
 
-            ((SpriteRenderer)gameObject.GetComponent(typeof(SpriteRenderer))).color = new Color(0.7f, 0.7f, 0.7f, 1f);
+            gameObject.GetComponent<SpriteRenderer>().color = new Color(0.7f, 0.7f, 0.7f, 1f);
             gameObject.transform.localScale = new Vector3(0.9f, 0.9f, 0.9f);
         }
         
@@ -35,7 +35,7 @@ public class SoundButton : MonoBehaviour
 
             gameObject.GetComponent<AudioSource>().Play();
 
-            ((SpriteRenderer)gameObject.GetComponent(typeof(SpriteRenderer))).color = new Color(0.7f, 0.7f, 0.7f, 1f);
+            gameObject.GetComponent<SpriteRenderer>().color = new Color(0.7f, 0.7f, 0.7f, 1f);
             gameObject.transform.localScale = new Vector3(0.9f, 0.9f, 0.9f);
 
 
@@ -50,7 +50,7 @@ public class SoundButton : MonoBehaviour
 
             numberOfTouch = 0;
 
-            ((SpriteRenderer)gameObject.GetComponent(typeof(SpriteRenderer))).color = new Color(1f, 1f, 1f, 1f);
+            gameObject.GetComponent<SpriteRenderer>().color = new Color(1f, 1f, 1f, 1f);
             gameObject.transform.localScale = new Vector3(1, 1, 1);
 
             PlayerPrefs.SetInt("SoundBoolean", 0);
