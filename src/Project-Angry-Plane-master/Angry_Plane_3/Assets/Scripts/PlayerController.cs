@@ -28,9 +28,9 @@ public class PlayerController : MonoBehaviour
             }
         }
 
-        foreach (Touch Touch in Input.touches)
+        foreach (Touch touch in Input.touches)
         {
-            if (Touch.phase == TouchPhase.Began)
+            if (touch.phase == TouchPhase.Began)
             {
                 gameObject.GetComponent<Rigidbody2D>().velocity = new Vector2(0, 0);
 

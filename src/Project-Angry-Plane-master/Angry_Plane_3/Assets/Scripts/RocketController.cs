@@ -46,11 +46,11 @@ public class RocketController : MonoBehaviour
         }
     }
 
-    void OnCollisionEnter2D(Collision2D collider)
+    void OnCollisionEnter2D(Collision2D collision)
     {
-        if (collider.gameObject.name == "Player")
+        if (collision.gameObject.name == "Player")
         {
-            collider.gameObject.GetComponent<Rigidbody2D>().AddForce(new Vector2(0, 500));
+            collision.gameObject.GetComponent<Rigidbody2D>().AddForce(new Vector2(0, 500));
 
             rocketsFall = true;
 
