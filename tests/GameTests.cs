@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using static Engine;
 
-public class JobTests
+public class GameTests
 {
     static void Open(string scene, string key = "SoundBoolean", int value = 0)
     {
